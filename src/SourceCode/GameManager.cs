@@ -150,7 +150,7 @@ public class GameManager : MonoBehaviour
                 return;
             }
 
-            Window_Result Window_Result2 = WindowManager.Instance.GetWindow<Window_Result>(WindowName.Window_Start);
+            Window_Start Window_Result2 = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
 
             if (Window_Result2 != null && Window_Result2.gameObject.activeInHierarchy)
             {

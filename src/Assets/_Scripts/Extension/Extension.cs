@@ -3,7 +3,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
-using UnityEngine.Serialization;
 
 public static class Extension
 {
@@ -170,5 +169,13 @@ public static class Extension
         Color color = text.color;
         color.a = 1;
         text.color = color;
+    }
+
+    /// <summary>
+    /// 显示或隐藏组件所在物体
+    /// </summary>
+    public static void SetActive(this Component component, bool value)
+    {
+        component.gameObject.SetActive(value);
     }
 }

@@ -2,17 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-public enum PlayFrameType
-{
-    Forward,
-    PingPong
-}
-public enum PlayFrameEndType
-{
-    None,
-    Disable,
-    Destroy
-}
 public class PlayFrameBySprites : MonoBehaviour
 {
     private Image m_MyImage;

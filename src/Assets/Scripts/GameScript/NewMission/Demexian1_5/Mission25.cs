@@ -22,8 +22,8 @@ public class Mission25 : MissionBase
 
     public GameObject[] m_DreamGos;
     //脸部指向
-    int m_FacePos;
-    int m_Count;
+    internal int m_FacePos;
+    internal int m_Count;
 
     public void Btn_DreamClick(int index)
     {

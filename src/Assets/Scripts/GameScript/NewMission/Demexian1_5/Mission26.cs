@@ -17,7 +17,7 @@ public class Mission26 : MissionBase
     public GameObject[] m_DownWhells;
     public GameObject[] m_UpWhells;
 
-    int m_WhellIndex = 0;
+    internal int m_WhellIndex = 0;
     public void Btn_ManClick()
     {
         m_DownMan.SetActive(false);

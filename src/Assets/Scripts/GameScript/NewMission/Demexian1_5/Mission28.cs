@@ -16,7 +16,7 @@ public class Mission28 : MissionBase
 
     //设计时第一管1，第二管0，第三管2，放入时1->2->0,然后就反了，所以暂且这么改
     float[] m_Pos = new float[] { -37.5f, 30, 87.5f, 140 };
-    Sequence m_Sequence;
+    internal Sequence m_Sequence;
     public void BtnItemClick(int index)
     {
         if (index < 3)
