@@ -348,7 +348,7 @@ namespace DG.Tweening
         {
             if (callback == null) return;
             try { callback(); }
-            catch (Exception e) { Console.Error.WriteLine("DOTween callback error: " + e); }
+            catch (Exception e) { Debug.LogException(e); }
         }
 
         internal static float Evaluate(Ease ease, float t)

@@ -77,7 +77,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     if (active) { mb.Wake(); if (mb.enabled) mb.Call("OnEnable"); }
-                    else { mb.StopAllCoroutines(); if (mb.enabled) mb.Call("OnDisable"); }
+                    else mb.StopAllCoroutines();
                 }
             }
             foreach (var child in transform.m_Children.ToArray())
@@ -126,7 +126,7 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component c)
         {
-            if (c is MonoBehaviour mb && !c.m_Destroyed) { if (activeInHierarchy && mb.enabled) mb.Call("OnDisable"); mb.StopAllCoroutines(); mb.Call("OnDestroy"); }
+            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
             c.m_Destroyed = true;
             m_Components.Remove(c);
         }
@@ -136,7 +136,7 @@ namespace UnityEngine
             if (m_Destroyed) return;
             if (activeInHierarchy) OnHierarchyActive(false);
             foreach (var child in transform.m_Children.ToArray()) child.gameObject.DestroySelf();
-            foreach (var c in m_Components.ToArray()) { if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); mb.Call("OnDestroy"); } c.m_Destroyed = true; }
+            foreach (var c in m_Components) c.m_Destroyed = true;
             transform.SetParent(null, false);
             Host.s_Roots.Remove(this);
             m_Destroyed = true;
@@ -162,7 +162,7 @@ namespace UnityEngine
             {
                 if (m_Enabled == value) return;
                 m_Enabled = value;
-                if (this is MonoBehaviour mb && gameObject.activeInHierarchy) { mb.Wake(); mb.Call(value ? "OnEnable" : "OnDisable"); }
+                if (value && this is MonoBehaviour mb && gameObject.activeInHierarchy) { mb.Wake(); mb.Call("OnEnable"); }
             }
         }
         public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
@@ -221,13 +221,6 @@ namespace UnityEngine
     }
 
     public class YieldInstruction { }
-    public class CustomYieldInstruction : IEnumerator
-    {
-        public virtual bool keepWaiting => false;
-        public object Current => null;
-        public bool MoveNext() => keepWaiting;
-        public void Reset() { }
-    }
 
     public class WaitForSeconds : YieldInstruction
     {
@@ -270,7 +263,7 @@ namespace UnityEngine
                 if (m_Done) return;
                 if (!more) { m_Stack.Pop(); continue; }
                 m_Wait = m_Stack.Peek().Current;
-                if (m_Wait is IEnumerator nested && !(m_Wait is CustomYieldInstruction)) { m_Stack.Push(nested); continue; }
+                if (m_Wait is IEnumerator nested) { m_Stack.Push(nested); continue; }
                 if (m_Wait is WaitForSeconds w) m_WaitUntil = Time.time + w.m_Seconds;
                 return;
             }
@@ -287,8 +280,6 @@ namespace UnityEngine
         public Vector3 localEulerAngles { get; set; }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public int childCount => m_Children.Count;
-        public Transform GetChild(int index) => m_Children[index];
 
         public void SetParent(Transform p) => SetParent(p, true);
 
@@ -332,7 +323,6 @@ namespace UnityEngine
         }
 
         public Quaternion rotation { get { return Quaternion.Euler(eulerAngles); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEulerAngles); } set { localEulerAngles = value.eulerAngles; } }
     }
 
     // 锚点都在父节点中心：anchoredPosition 即本地坐标的 x、y
@@ -344,7 +334,6 @@ namespace UnityEngine
             get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
-        public Rect rect => new Rect(-sizeDelta.x / 2, -sizeDelta.y / 2, sizeDelta.x, sizeDelta.y);
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
@@ -354,7 +343,5 @@ namespace UnityEngine
         public RequireComponent(Type type) { m_Type = type; }
     }
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
     [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
 }

@@ -13,7 +13,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
 
-        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, LateUpdate, tweens, OnGUI.</summary>
+        /// <summary>Runs one frame: Start, FixedUpdate, Update, coroutines, tweens, OnGUI.</summary>
         public static void Frame()
         {
             Time.Advance();
@@ -33,7 +33,6 @@ namespace UnityEngine
                 foreach (var co in b.m_Coroutines.ToArray()) co.Step();
                 b.m_Coroutines.RemoveAll(co => co.m_Done);
             }
-            Each(list, "LateUpdate");
             DG.Tweening.DOTween.Update(Time.deltaTime);
             Each(list, "OnGUI");
             Input.EndFrame();
@@ -54,7 +53,7 @@ namespace UnityEngine
 
         public static void SetMouse(Vector2 position, bool pressed) { Input.s_Mouse = position; Input.s_Pressed = pressed; }
         public static void SetAcceleration(Vector3 acceleration) { Input.s_Acceleration = acceleration; }
-        public static void SetTouches(params Vector2[] positions) { Input.s_Touches = positions.Select((p, i) => new Touch { position = p, fingerId = i }).ToArray(); }
+        public static void SetTouches(params Vector2[] positions) { Input.s_Touches = positions.Select(p => new Touch { position = p }).ToArray(); }
 
         /// <summary>The live components of type T in the scene, in drawing order (the front-most last).</summary>
         public static T[] Find<T>()

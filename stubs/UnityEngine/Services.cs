@@ -33,7 +33,6 @@ namespace UnityEngine
     public struct Touch
     {
         public Vector2 position;
-        public int fingerId;
     }
 
     public static class Input
@@ -46,7 +45,6 @@ namespace UnityEngine
         public static Vector3 mousePosition => s_Mouse;
         public static Vector3 acceleration => s_Acceleration;
         public static Touch[] touches => s_Touches;
-        public static int touchCount => s_Touches.Length;
         public static bool GetMouseButton(int button) => button == 0 && s_Pressed;
         public static bool GetMouseButtonDown(int button) => button == 0 && s_Down;
         public static bool GetMouseButtonUp(int button) => button == 0 && s_Up;

@@ -93,7 +93,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
     }
 
-    public class Toggle : Selectable { public bool isOn { get; set; } }
     public class Outline : UIBehaviour { }
     public class RectMask2D : UIBehaviour { }
     public class HorizontalLayoutGroup : UIBehaviour { public float spacing { get; set; } }
@@ -163,8 +162,6 @@ namespace UnityEngine
         public GUIStyle verticalScrollbarThumb = new GUIStyle(), horizontalScrollbarThumb = new GUIStyle();
     }
 
-    public class GUILayoutOption { }
-
     public static class GUI
     {
         public delegate void WindowFunction(int id);
@@ -173,13 +170,13 @@ namespace UnityEngine
 
     public static class GUILayout
     {
-        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) => screenRect;
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options) => scrollPosition;
+        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text) => screenRect;
+        public static Vector2 BeginScrollView(Vector2 scrollPosition) => scrollPosition;
         public static void EndScrollView() { }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
+        public static void BeginHorizontal() { }
         public static void EndHorizontal() { }
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(GUIContent content, params GUILayoutOption[] options) => false;
-        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) => value;
+        public static void Label(string text) { }
+        public static bool Button(GUIContent content) => false;
+        public static bool Toggle(bool value, GUIContent content) => value;
     }
 }
