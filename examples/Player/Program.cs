@@ -65,9 +65,11 @@ public static class Program
 
     static void PrintState()
     {
-        string windows = string.Join(", ", Host.Find<WindowBase>().Where(x => x.gameObject.activeInHierarchy).Select(x => x.GetType().Name));
+        string windows = string.Join(", ", Host.Find<WindowBase>().Where(x => x.gameObject.activeInHierarchy)
+            .Select(x => x is Window_Result r ? (r.m_SuccessGo.activeSelf ? "Window_Result(success)" : "Window_Result(failed)") : x.GetType().Name));
         MissionBase level = MissionManager.Instance.m_MissionNow;
         string items = string.Join(", ", Host.Find<BagItem>().Where(b => b.m_Info != null).Select(b => b.m_Info.m_ItemName));
-        Console.WriteLine("[windows: " + windows + "] [level: " + (level != null ? level.m_MissionName.ToString() : "-") + "] [bag: " + items + "]");
+        string unlocked = string.Join(",", Enum.GetValues<MissionName>().Where(m => PlayerPrefs.GetInt(m.ToString(), 0) == 1).Select(m => (int)m + 1));
+        Console.WriteLine("[windows: " + windows + "] [level: " + (level != null ? level.m_MissionName.ToString() : "-") + "] [bag: " + items + "] [unlocked: " + unlocked + "]");
     }
 }
