@@ -32,12 +32,10 @@ public static class TalkingDataGA
 
 public class TDGAAccount
 {
-    public string AccountId { get; private set; }
-
     public static TDGAAccount SetAccount(string accountId)
     {
         UnityEngine.Debug.Log("TDGAAccount.SetAccount " + accountId);
-        return new TDGAAccount { AccountId = accountId };
+        return new TDGAAccount();
     }
 
     public void SetAccountType(AccountType type)
