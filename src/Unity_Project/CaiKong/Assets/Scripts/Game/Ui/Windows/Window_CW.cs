@@ -83,7 +83,6 @@ public class Window_CW : WindowBase
         OpenCWYesNo();
         m_CWYesText.SetText(TextID.BtnTip);
 
-        m_YesCallback = () => { GameManager.Instance.BackToStart(); };
         m_CancelCallback = () => { GameManager.Instance.BackToStart(); };
 
         m_CancelCallback += m_SelectFinishCallBack;
