@@ -1,6 +1,7 @@
 // 引擎与 DOTween 替身经首版调用方的表现：延时、关卡填充、资源包、黑幕与时间缩放、醒来窗口、窗口与关卡预载。
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -98,7 +99,7 @@ public class EngineTests
         WindowManager.Instance.OpenWindow<Window_AdRemove>(WindowName.Window_AdRemove);
         Assert.Same(start, WindowManager.Instance.OpenWindow<Window_Start>(WindowName.Window_Start));
         Transform panel = start.transform.parent;
-        Assert.Same(start.transform, panel.GetChild(panel.childCount - 1));
+        Assert.Same(start, Host.Find<WindowBase>().Last(w => w.transform.parent == panel));
         Assert.Single(Host.Find<Window_Start>());
 
         MissionManager missions = new GameObject("Missions").AddComponent<MissionManager>();
