@@ -2,6 +2,7 @@
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -33,11 +34,12 @@ public static class Game
         return WindowManager.Instance.OpenWindow<Window_Start>(WindowName.Window_Start);
     }
 
-    /// <summary>在开始窗口翻到第 number 关并点它（先按上一关已过解锁它）。</summary>
+    /// <summary>在开始窗口翻到第 number 关并点它（先按上一关已过解锁它，并锁上下一关，好看出胜利解锁了它）。</summary>
     public static T Level<T>(int number) where T : MissionBase
     {
         Window_Start start = Home();
         PlayerPrefs.SetInt(((MissionName)(number - 1)).ToString(), 1);
+        if (number < 40) PlayerPrefs.SetInt(((MissionName)number).ToString(), 0);
         start.Btn_NextPrePage(-10);
         for (int i = 0; i < (number - 1) / 9; i++) start.Btn_NextPrePage(1);
         start.Btn_MissionClick((number - 1) % 9);
@@ -70,6 +72,42 @@ public static class Game
     }
 
     public static bool Unlocked(MissionName name) => PlayerPrefs.GetInt(name.ToString(), 0) == 1;
+
+    /// <summary>等到结局：成功的结果，下一关已解锁（最后一关没有下一关）。</summary>
+    public static void Won(float seconds)
+    {
+        int next = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
+        Wait(seconds);
+        Assert.True(Result());
+        Assert.True(next == 40 || Unlocked((MissionName)next));
+    }
+
+    /// <summary>等到跳舞窗口，点它才出失败的结果，下一关仍锁着。</summary>
+    public static void Lost(float seconds)
+    {
+        int next = (int)MissionManager.Instance.m_MissionNow.m_MissionName + 1;
+        Wait(seconds);
+        Assert.Null(Result());
+        Assert.True(IsOpen(WindowName.Window_Dance));
+        Window<Window_Dance>(WindowName.Window_Dance).Btn_BgClick();
+        Assert.False(Result());
+        Assert.True(next == 40 || !Unlocked((MissionName)next));
+    }
+
+    public static PointerEventData Pointer(Vector2 press, Vector2 position) =>
+        new PointerEventData(EventSystem.current) { pressPosition = press, position = position, delta = position - press };
+
+    /// <summary>预制体子物体上只给这件道具的 OperationGetItem：点它，再点背包里的它。</summary>
+    public static void Give(MissionBase level, string item)
+    {
+        GameObject holder = new GameObject(item);
+        holder.transform.SetParent(level.transform, false);
+        OperationGetItem get = holder.GetComponent<OperationGetItem>();
+        get.m_GetItemName = new[] { item };
+        get.OnPointerClick(null);
+        Wait(0.5f);
+        Select(item);
+    }
 
     /// <summary>把本地坐标换成屏幕坐标（屏幕原点在左下，世界原点在屏幕中心）。</summary>
     public static Vector2 ScreenPoint(Transform parent, Vector2 local)
