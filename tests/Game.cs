@@ -1,4 +1,5 @@
 // 测试共用的启动与操作：整个测试进程只启动一次游戏，如同游戏每个进程只启动一次。
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -17,6 +18,7 @@ public static class Game
         if (s_Booted) return;
         s_Booted = true;
         if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
+        Logged.Lines.Clear();
         new GameObject("GameManager").AddComponent<GameManager>();
         Host.Run(1);
     }
@@ -115,4 +117,11 @@ public static class Game
         Vector3 p = parent.position + Vector3.Scale(parent.lossyScale, local);
         return new Vector2(p.x + Screen.width / 2f, p.y + Screen.height / 2f);
     }
+}
+
+/// <summary>收下所有日志行。</summary>
+public static class Logged
+{
+    public static readonly List<string> Lines = new List<string>();
+    static Logged() { Application.RegisterLogCallback((message, stack, type) => Lines.Add(message)); }
 }

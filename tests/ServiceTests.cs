@@ -14,13 +14,6 @@ using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
 
-/// <summary>收下所有日志行。</summary>
-public static class Logged
-{
-    public static readonly List<string> Lines = new List<string>();
-    static Logged() { Application.RegisterLogCallback((message, stack, type) => Lines.Add(message)); }
-}
-
 public class ServiceTests
 {
     static Window_Common Hud => Game.Window<Window_Common>(WindowName.Window_Common);

@@ -3,8 +3,6 @@ using Xunit;
 
 public class WindowTests
 {
-    static string s_Log = "";
-    static WindowTests() { Application.RegisterLogCallback((m, s, t) => s_Log += m + "\n"); }
 
     static Window_Common Hud => Game.Window<Window_Common>(WindowName.Window_Common);
     static MissionBase Now => MissionManager.Instance.m_MissionNow;
@@ -58,7 +56,7 @@ public class WindowTests
         hud.Btn_OtherOpen();
         Assert.True(hud.m_OtherCloseImage.enabled);
         hud.Btn_MoreGame();
-        Assert.Contains("OpenURL: " + AppConst.MoreGameUrl, s_Log);
+        Assert.Contains("OpenURL: " + AppConst.MoreGameUrl, Logged.Lines);
         Assert.False(hud.m_OtherCloseImage.enabled);
         hud.Btn_Restart();
         Assert.True(Now is Mission21 && Now != level);
@@ -145,7 +143,7 @@ public class WindowTests
         Assert.False(ran || GameDataManager.IsApprise);
         Open<Window_CW>(WindowName.Window_CW).ShowAppraiseConfirm();
         cw.Btn_CWYes();
-        Assert.True(GameDataManager.IsApprise && s_Log.Contains("OpenURL: " + AppConst.AppraiseUrl));
+        Assert.True(GameDataManager.IsApprise && Logged.Lines.Contains("OpenURL: " + AppConst.AppraiseUrl));
         Open<Window_CW>(WindowName.Window_CW).ShowCongratulation(() => ran = true);
         Assert.Equal(Text(TextID.BtnTip), cw.m_CWYesText.text);
         Assert.True(cw.m_CWYNGo.activeSelf && !cw.m_CWOkGo.activeSelf);
