@@ -243,7 +243,7 @@ namespace UnityEngine
         {
             switch (m_Wait)
             {
-                case WaitForSeconds _: return Time.time < m_WaitUntil;
+                case WaitForSeconds _: return Time.time < m_WaitUntil - 1e-4f;
                 case AsyncOperation op: return !op.isDone;
                 case WWW www: return !www.isDone;
                 case Coroutine co: return !co.m_Done;

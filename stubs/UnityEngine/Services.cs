@@ -20,7 +20,6 @@ namespace UnityEngine
         public static float time => (float)s_Time;
         public static int frameCount { get; private set; }
         internal static int FrameRate => Application.targetFrameRate > 0 ? Application.targetFrameRate : 30;
-        internal static double Exact => s_Time;
 
         internal static void Advance()
         {
