@@ -168,7 +168,7 @@ namespace UnityEngine
     public class AudioClip : Object { }
     public class AssetBundleManifest : Object { }
 
-    /// <summary>A bundle is a folder; see DESIGN.md.</summary>
+    /// <summary>A bundle is a folder under StreamingAssets whose files are its assets, found by name.</summary>
     public class AssetBundle : Object
     {
         private readonly string m_Path;
