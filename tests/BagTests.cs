@@ -119,6 +119,7 @@ public class BagTests
         Assert.True(hide.color.a == 0 && show.color.a == 1);
         pop.Btn_Close();
         Assert.True(Item("M4Bible") == null && pop == null);
+        MissionManager.Instance.DestroyBagPop("M4Bible");  // 已摧毁的弹窗
         Operation(level, "", new[] { "M24Rope" }, new string[0], null, hide, show).OnPointerClick(null);
         Assert.NotNull(Item("M24Rope"));
     }
@@ -154,5 +155,14 @@ public class BagTests
         cut.Btn_Open();
         MissionManager.Instance.CloseAllPop();
         Assert.False(pop.gameObject.activeSelf || cut.gameObject.activeSelf || UIRoot.Instance.m_PopCloseMask.enabled);
+
+        // 弹窗开着时清除所有数据：之后的弹窗关上就收起遮罩
+        pop.Btn_Open();
+        MissionManager.Instance.ClearAll();
+        Host.Frame();
+        pop = Child<PopBase>(Game.Level<Mission2>(2), "Pop");
+        pop.Btn_Open();
+        pop.Btn_Close();
+        Assert.False(UIRoot.Instance.m_PopCloseMask.enabled);
     }
 }

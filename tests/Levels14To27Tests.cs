@@ -61,6 +61,13 @@ public class Levels14To27Tests
         Assert.True(m.m_BoomLineBreakImage.raycastTarget);
         m.Btn_CompleteLine();
         Game.Won(4);
+        // 倒计时中接好线：赢了之后倒计时不再炸
+        m = Game.Level<Mission17>(17);
+        m.Btn_Start();
+        m.Btn_CompleteLine();
+        Game.Won(4);
+        Game.Wait(3);
+        Assert.False(Game.IsOpen(WindowName.Window_Dance));
         Game.Level<Mission17>(17).Btn_Start();
         Game.Lost(6);
     }

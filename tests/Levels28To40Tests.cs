@@ -14,11 +14,15 @@ public class Levels28To40Tests
         Host.Frame();
     }
 
-    static void Touch(params Vector2[] points)
+    /// <summary>上下摇四次。</summary>
+    static void Shake()
     {
-        Host.SetTouches(points);
-        Host.Frame();
-        Host.SetTouches();
+        foreach (float y in new[] { 0.6f, -0.6f, 0.6f, -0.6f })
+        {
+            Host.SetAcceleration(new Vector3(0, y, 0));
+            Host.Frame();
+        }
+        Host.SetAcceleration(new Vector3(0, 0, -1));
     }
 
     [Fact]
@@ -52,9 +56,10 @@ public class Levels28To40Tests
     public void Mission30ThreeFingersOnTheCellsWinTheSignLoses()
     {
         Mission30 level = Game.Level<Mission30>(30);
-        // 三指各按一格
-        Touch(Game.ScreenPoint(level.m_Parent, new Vector2(-160, -140)), Game.ScreenPoint(level.m_Parent, new Vector2(-30, -140)), Game.ScreenPoint(level.m_Parent, new Vector2(105, -140)));
+        // 三指各按一格，一直按着：只赢一次
+        Host.SetTouches(Game.ScreenPoint(level.m_Parent, new Vector2(-160, -140)), Game.ScreenPoint(level.m_Parent, new Vector2(-30, -140)), Game.ScreenPoint(level.m_Parent, new Vector2(105, -140)));
         Game.Won(3.5f);
+        Host.SetTouches();
 
         Game.Level<Mission30>(30).Btn_SignClick(0);
         Game.Lost(1.6f);
@@ -140,18 +145,26 @@ public class Levels28To40Tests
     {
         Game.Level<Mission36>(36).Btn_ManClick();
         Press(s_Empty, 0.1f);
-        // 倒挂时上下摇四次
-        foreach (float y in new[] { 0.6f, -0.6f, 0.6f, -0.6f })
-        {
-            Host.SetAcceleration(new Vector3(0, y, 0));
-            Host.Frame();
-        }
-        Host.SetAcceleration(new Vector3(0, 0, -1));
+        Shake();  // 倒挂时上下摇四次
         Game.Won(3.5f);
 
         Game.Level<Mission36>(36);
         Press(s_Empty, 0.1f);
         Game.Lost(5.2f);
+        // 走完之后再倾斜：不再跳舞
+        Host.SetAcceleration(new Vector3(1, 0, 0));
+        Host.Frame();
+        Host.SetAcceleration(new Vector3(0, 0, -1));
+        Game.Wait(1.2f);
+        Assert.False(Game.IsOpen(WindowName.Window_Dance));
+
+        // 站着时上下摇四次：输，走路的动画不再让他跳第二次舞
+        Game.Level<Mission36>(36);
+        Press(s_Empty, 0.1f);
+        Shake();
+        Game.Lost(1.2f);
+        Game.Wait(5);
+        Assert.False(Game.IsOpen(WindowName.Window_Dance));
     }
 
     [Fact]
@@ -203,8 +216,10 @@ public class Levels28To40Tests
     public void Mission40TwoFingersWinTheFurnitureLoses()
     {
         Mission40 level = Game.Level<Mission40>(40);
-        Touch(Game.ScreenPoint(level.m_PartentTrans, new Vector2(-100, 0)), Game.ScreenPoint(level.m_PartentTrans, new Vector2(100, 0)));
+        // 两指一直按着：只赢一次
+        Host.SetTouches(Game.ScreenPoint(level.m_PartentTrans, new Vector2(-100, 0)), Game.ScreenPoint(level.m_PartentTrans, new Vector2(100, 0)));
         Game.Won(4);
+        Host.SetTouches();
         // 最后一关：没有下一关
         Assert.False(Game.Window<Window_Result>(WindowName.Window_Result).m_OverImage.gameObject.activeSelf);
 

@@ -48,6 +48,7 @@ public class ServiceTests
     {
         Game.Home();
         Logged.Lines.Clear();
+        LanguageManager.Instance.RefreshTexts();  // 再次刷新
         int language = GameDataManager.Language;
         Assert.InRange(language, 1, 7);
         GameDatas texts = JsonUtility.FromJson<GameDatas>(AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "LanguageText").text);
@@ -85,15 +86,16 @@ public class ServiceTests
     }
 
     [Fact]
-    public void NamedCoroutinesReplaceAndRemoveAndAFrameDelayRunsOnTheNextFrame()
+    public void NamedCoroutinesReplaceAndRemoveAndAFrameDelayWaitsItsFrames()
     {
         Game.Home();
         CoroutineManager manager = CoroutineManager.Instance;
         int first = 0, second = 0;
-        bool delayed = false;
+        bool delayed = false, delayed3 = false;
         manager.AddCoroutine("count", Count(() => first++));
         manager.AddCoroutine("count", Count(() => second++));  // 同名替换
         manager.DelayStart(1, () => delayed = true);
+        manager.DelayStart(3, () => delayed3 = true);
         Assert.False(delayed);
         Host.Frame();
         Assert.Equal(1, first);
@@ -103,6 +105,9 @@ public class ServiceTests
         manager.RemoveCoroutine("count");
         Host.Frame();
         Assert.Equal(2, second);
+        Assert.False(delayed3);
+        Host.Frame();
+        Assert.True(delayed3);
     }
 
     static IEnumerator Count(Action tick)

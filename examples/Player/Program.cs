@@ -57,7 +57,8 @@ public static class Program
             MethodInfo method = target.GetType().GetMethods().FirstOrDefault(m => m.Name == w[0] && m.GetParameters().Length == w.Length - 1);
             if (method == null) continue;
             Console.WriteLine("call " + target.GetType().Name + "." + w[0]);
-            method.Invoke(target, w.Length > 1 ? new object[] { int.Parse(w[1]) } : null);
+            ParameterInfo[] parameters = method.GetParameters();
+            method.Invoke(target, w.Skip(1).Select((a, i) => Convert.ChangeType(a, parameters[i].ParameterType)).ToArray());
             return;
         }
         Console.WriteLine("none of the open windows, pops or the level has " + w[0]);

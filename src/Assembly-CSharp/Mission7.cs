@@ -123,8 +123,8 @@ public class Mission7 : MissionBase
                     m_GirlImages[i].SetNativeSize();
                     m_Pokers[i].InVisiable(false);
                     m_DownPokers[i].Visiable();
-                    OpenWakeWindow();
                 }
+                OpenWakeWindow();
             });
         }
         else

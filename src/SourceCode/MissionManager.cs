@@ -91,6 +91,7 @@ public class MissionManager : MonoBehaviour
         m_BagPopDic.Clear();
         m_MissionDic.Clear();
         m_PopDic.Clear();
+        m_OpenedPops.Clear();
     }
 
     /// <summary>
@@ -316,10 +317,9 @@ public class MissionManager : MonoBehaviour
 
     public void DestroyBagPop(string Name)
     {
-        Destroy(m_BagPopDic[Name].gameObject);
-
         if (m_BagPopDic.ContainsKey(Name))
         {
+            Destroy(m_BagPopDic[Name].gameObject);
             m_BagPopDic.Remove(Name);
         }
 

@@ -126,7 +126,7 @@ namespace UnityEngine
 
         internal void RemoveComponent(Component c)
         {
-            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+            if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); if (mb.m_Awoken) mb.Call("OnDestroy"); }
             c.m_Destroyed = true;
             m_Components.Remove(c);
         }
@@ -136,7 +136,11 @@ namespace UnityEngine
             if (m_Destroyed) return;
             if (activeInHierarchy) OnHierarchyActive(false);
             foreach (var child in transform.m_Children.ToArray()) child.gameObject.DestroySelf();
-            foreach (var c in m_Components) c.m_Destroyed = true;
+            foreach (var c in m_Components)
+            {
+                if (c is MonoBehaviour mb && mb.m_Awoken) mb.Call("OnDestroy");
+                c.m_Destroyed = true;
+            }
             transform.SetParent(null, false);
             Host.s_Roots.Remove(this);
             m_Destroyed = true;

@@ -52,7 +52,7 @@ namespace UnityEngine
         internal static void EndFrame() { s_WasPressed = s_Pressed; }
     }
 
-    public enum RuntimePlatform { OSXPlayer, WindowsPlayer, IPhonePlayer, Android, WebGLPlayer }
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, WebGLPlayer }
     public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, German, Russian, French, Japanese, Korean, Unknown }
     public enum ThreadPriority { Low, BelowNormal, Normal, High }
     public enum LogType { Error, Assert, Warning, Log, Exception }
@@ -60,7 +60,7 @@ namespace UnityEngine
     public static class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
-        internal static event LogCallback s_LogCallbacks;
+        public static event LogCallback logMessageReceived;
 
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
@@ -87,9 +87,9 @@ namespace UnityEngine
             }
         }
 
-        public static void RegisterLogCallback(LogCallback handler) { s_LogCallbacks += handler; }
+        public static void RegisterLogCallback(LogCallback handler) { logMessageReceived += handler; }
         public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
-        internal static void Log(string message, string stackTrace, LogType type) => s_LogCallbacks?.Invoke(message, stackTrace, type);
+        internal static void Log(string message, string stackTrace, LogType type) => logMessageReceived?.Invoke(message, stackTrace, type);
     }
 
     public static class Screen
@@ -175,8 +175,6 @@ namespace UnityEngine
         private readonly Dictionary<string, Object> m_Assets = new Dictionary<string, Object>();
         private AssetBundle(string path) { m_Path = path; name = Path.GetFileName(path); }
 
-        public Object mainAsset => null;
-
         public static AssetBundle LoadFromFile(string path)
         {
             if (Directory.Exists(path)) return new AssetBundle(path);
@@ -189,6 +187,8 @@ namespace UnityEngine
         public T LoadAsset<T>(string name) where T : Object => LoadAsset(name, typeof(T)) as T;
 
         public AssetBundleRequest LoadAssetAsync<T>(string name) where T : Object => new AssetBundleRequest { asset = LoadAsset(name, typeof(T)) };
+
+        public void Unload(bool unloadAllLoadedObjects) { m_Assets.Clear(); }
 
         Object LoadAsset(string assetName, Type type)
         {

@@ -71,8 +71,10 @@ public class AssetBundleManager : MonoBehaviour
 			case RuntimePlatform.WebGLPlayer:
 				return "WebGL";
 			case RuntimePlatform.WindowsPlayer:
+			case RuntimePlatform.WindowsEditor:
 				return "Windows";
 			case RuntimePlatform.OSXPlayer:
+			case RuntimePlatform.OSXEditor:
 				return "OSX";
 			default:
 				return null;
@@ -102,7 +104,9 @@ public class AssetBundleManager : MonoBehaviour
 	{
 		m_LoadingAssetPath = System.IO.Path.Combine(Application.streamingAssetsPath, AssetBundlesFodlerName);
 		m_LoadingAssetPath = System.IO.Path.Combine(m_LoadingAssetPath, GetPlatformName()) + "/";
-		m_AssetBundleManifest = AssetBundle.LoadFromFile(m_LoadingAssetPath + GetPlatformName()).mainAsset as AssetBundleManifest;
+		AssetBundle manifestBundle = AssetBundle.LoadFromFile(m_LoadingAssetPath + GetPlatformName());
+		m_AssetBundleManifest = manifestBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
+		manifestBundle.Unload(false);
 	}
 
 	/// <summary>

@@ -77,7 +77,7 @@ public class CoroutineManager : MonoBehaviour
     /// <param name="Action"></param>
     IEnumerator Delay(int Frame, System.Action Action)
     {
-        yield return Frame;
+        for (int i = 0; i < Frame; i++) yield return null;
 
         Action.Invoke();
     }

@@ -47,6 +47,7 @@ public class LanguageManager
 	{
 		GameDatas LanguageText = JsonUtility.FromJson<GameDatas>(AssetBundleManager.Instance.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "LanguageText").text);
 
+		m_TextDic.Clear();
 		for (int i = 0; i < LanguageText.Infos.Length; i++)
 		{
 			m_TextDic.Add(LanguageText.Infos[i].Texts[0], LanguageText.Infos[i].Texts[m_LanguageNow]);

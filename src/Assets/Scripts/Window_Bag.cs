@@ -404,6 +404,7 @@ public class Window_Bag : WindowBase
         CloseBig();
         m_LastItemSelect = null;
         m_SelectedItem = item;
+        m_SelectedItem.Select();
     }
 
     public void Btn_CloseBig()

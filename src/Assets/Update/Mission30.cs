@@ -40,6 +40,7 @@ public class Mission30 : MissionBase
                     return;
             }
             UIRoot.Instance.m_InputMask.raycastTarget = true;
+            enabled = false;
             m_BoomTrans.DOScale(Vector3.one, .2f);
             m_Finals[3].enabled = true;
             OpenWakeWindow(true, true, .5f);

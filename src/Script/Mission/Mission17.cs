@@ -74,6 +74,7 @@ public class Mission17 : MissionBase
 
     public void Btn_CompleteLine()
     {
+        StopAllCoroutines();
         m_BoomLineBreakImage.InVisiable(false);
         UIRoot.Instance.m_InputMask.raycastTarget = true;
         m_BoomEffectTrans.DOScale(Vector3.one, 0.1f);

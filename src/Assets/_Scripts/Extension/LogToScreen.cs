@@ -30,9 +30,14 @@ public class LogToScreen : MonoBehaviour
     //运行时截取打印
     private void Awake()
     {
-        Application.RegisterLogCallback(HandleLog);
+        Application.logMessageReceived += HandleLog;
 
         windowRect = new Rect(0, 0, Screen.width, Screen.height / 4);
+    }
+
+    private void OnDestroy()
+    {
+        Application.logMessageReceived -= HandleLog;
     }
 
     //把所有的GUI都在这里呈现

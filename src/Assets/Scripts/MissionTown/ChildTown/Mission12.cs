@@ -207,7 +207,7 @@ public class Mission12 : MissionBase
             m_DoorManImage.rectTransform.anchoredPosition = new Vector2(459, 68);
             m_PanelsTrans.DOAnchorPosX(-1280f, 0.5f).OnComplete(() =>
             {
-                m_OfficeDoorOpen.InVisiable();
+                m_OfficeDoorOpen.Visiable();
                 m_DoorManImage.rectTransform.DOScale(Vector3.one, 0.5f);
                 OpenWakeWindow(false, false, 1f);
             });

@@ -116,6 +116,7 @@ public class Mission36 : MissionBase
 					if (m_UpMoveTimes >= 4)
 					{
 						m_Finish = true;
+						m_ManMoveTrans.DOKill();
 						m_ManMoveTrans.DOJumpAnchorPos(new Vector2(550f, 0f), 200f, 1, 1f);
 						OpenWakeWindow(false, false, 1f);
 					}
@@ -138,6 +139,7 @@ public class Mission36 : MissionBase
 
 				m_ManMoveTrans.DOAnchorPosX(550f, 5f).SetEase(Ease.Linear).OnComplete(() => 
 				{
+					m_Finish = true;
 					OpenWakeWindow(false, false, 0f);
 				});
 			}

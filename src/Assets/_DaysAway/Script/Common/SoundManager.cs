@@ -81,7 +81,7 @@ public class SoundManager : MonoBehaviour
             m_ACDic.Add(SoundName, clip);
         }
 
-        m_ASBGM.PlayOneShot(clip);
+        m_ASEffect.PlayOneShot(clip);
 
     }
 

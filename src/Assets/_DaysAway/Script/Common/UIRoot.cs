@@ -139,7 +139,7 @@ public class UIRoot : MonoBehaviour
         else
         {
             cs.matchWidthOrHeight = 1;
-            float fy = Screen.height / 1136;
+            float fy = Screen.height / 1136f;
             float fScale = Screen.height / (1136 * fy);
             m_FullScreenScale = new Vector3(fScale, fScale, 1);
             m_FullScreenSize = new Vector2(640 * fScale, 1136 * fScale);
@@ -225,7 +225,7 @@ public class UIRoot : MonoBehaviour
     {
         m_LoadingBg.color = Color.black;
         m_LoadingBg.raycastTarget = true;
-        m_LoadingSignTweener.Restart();
+        if (ShowLoadIcon) m_LoadingSignTweener.Restart();
     }
 
     /// <summary>

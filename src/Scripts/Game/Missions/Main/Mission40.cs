@@ -31,6 +31,7 @@ public class Mission40 : MissionBase
             if (localPos1.x < 0 && localPos2.x > 0 || localPos1.x > 0 && localPos2.x < 0)
             {
                 UIRoot.Instance.m_InputMask.raycastTarget = true;
+                enabled = false;
                
                 m_StumpTrans.GetComponent<Image>().enabled = false;
                 m_TableTrans.GetComponent<Image>().enabled = false;

@@ -77,8 +77,8 @@ public class Mission6 : MissionBase
                     m_GirlImages[i].SetNativeSize();
                     m_Pokers[i].InVisiable(false);
                     m_DownPokers[i].Visiable();
-                    OpenWakeWindow(true, true);
                 }
+                OpenWakeWindow(true, true);
             });
 
         }
