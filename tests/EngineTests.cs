@@ -37,10 +37,10 @@ public class EngineTests
         Assert.Contains("There is no AssetBundle with name \"prefabs", Logged.Lines);
         bundles.LoadAssetBundleAsync(AssetBundleNames.gamedatas);
         bundles.LoadAssetBundle(AssetBundleNames.prefabs);
-        Assert.True(bundles.IsLoadAseetBundle);
+        Assert.True(bundles.IsLoadAssetBundle);
         Assert.NotNull(bundles.LoadAsset<GameObject>(AssetBundleNames.prefabs, "Window_Pause"));
         Host.Frame();
-        Assert.False(bundles.IsLoadAseetBundle);
+        Assert.False(bundles.IsLoadAssetBundle);
         string file = Path.Combine(Application.streamingAssetsPath, "AssetBundles", "Android", "gamedatas", "BagItems.json");
         Assert.Equal(File.ReadAllText(file), bundles.LoadAsset<TextAsset>(AssetBundleNames.gamedatas, "BagItems").text);
         Object.Destroy(bundles.gameObject);

@@ -17,7 +17,7 @@ public class Mission7 : MissionBase
 
     private bool m_open = true;
     private float m_lastY;
-    private bool m_showYZB;
+    private bool m_showEye;
 
     /// <summary>
     /// 开始游戏
@@ -87,7 +87,7 @@ public class Mission7 : MissionBase
     /// </summary>
     public void Btn_OpenEye()
     {
-        if (m_showYZB)
+        if (m_showEye)
         {
             m_EyeTag.HideImage();
             m_GirlImages[1].sprite = m_GrandMonSprite;
@@ -104,7 +104,7 @@ public class Mission7 : MissionBase
             m_EyeImages[0].Visiable();
             m_EyeImages[1].Visiable();
             m_EyeTag.Visiable();
-            m_showYZB = true;
+            m_showEye = true;
         }
     }
 

@@ -76,7 +76,7 @@ public class GameManager : MonoBehaviour
     IEnumerator WaitForLoadAllAssetBundles()
     {
 
-        while (AssetBundleManager.Instance.IsLoadAseetBundle)
+        while (AssetBundleManager.Instance.IsLoadAssetBundle)
         {
             yield return 0;
         }
@@ -150,9 +150,9 @@ public class GameManager : MonoBehaviour
                 return;
             }
 
-            Window_Start Window_Result2 = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
+            Window_Start Window_Start = WindowManager.Instance.GetWindow<Window_Start>(WindowName.Window_Start);
 
-            if (Window_Result2 != null && Window_Result2.gameObject.activeInHierarchy)
+            if (Window_Start != null && Window_Start.gameObject.activeInHierarchy)
             {
                 return;
             }

@@ -105,9 +105,9 @@ public class MissionManager : MonoBehaviour
             CloseMissionNow();
         }
 
-        MissionBase temp;
+        MissionBase mission;
 
-        if (!m_MissionDic.TryGetValue(Name, out temp))
+        if (!m_MissionDic.TryGetValue(Name, out mission))
         {
             GameObject MissionPrefab;
             lock (m_MissionPrefabDic)
@@ -119,14 +119,14 @@ public class MissionManager : MonoBehaviour
                 }
             }
 
-            temp = Instantiate(MissionPrefab).GetComponent<MissionBase>();
-            temp.transform.SetParent(m_MissionPanel, false);
-            temp.Init(Name);
-            m_MissionDic.Add(Name, temp);
+            mission = Instantiate(MissionPrefab).GetComponent<MissionBase>();
+            mission.transform.SetParent(m_MissionPanel, false);
+            mission.Init(Name);
+            m_MissionDic.Add(Name, mission);
         }
 
-        m_MissionNow = temp;
-        temp.Open();
+        m_MissionNow = mission;
+        mission.Open();
 
         Debug.Log("star" + ((int)Name + 1).ToString());
         if (PlayerPrefs.GetInt(Name.ToString(), 0) == 1)                     //如果关卡已解锁，设置上传服务器关卡等级

@@ -7,7 +7,7 @@ public class AssetBundleManager : MonoBehaviour
 {
 	private static AssetBundleManager m_Instance;
 
-	public const string AssetBundlesFodlerName = "AssetBundles";
+	public const string AssetBundlesFolderName = "AssetBundles";
 
 	/// <summary>
 	/// AssetBundle加载路径
@@ -48,7 +48,7 @@ public class AssetBundleManager : MonoBehaviour
 	/// <summary>
 	/// 是否正在加载AssetBundle
 	/// </summary>
-	public bool IsLoadAseetBundle
+	public bool IsLoadAssetBundle
 	{
 		get
 		{
@@ -102,7 +102,7 @@ public class AssetBundleManager : MonoBehaviour
 
 	public void Init()
 	{
-		m_LoadingAssetPath = System.IO.Path.Combine(Application.streamingAssetsPath, AssetBundlesFodlerName);
+		m_LoadingAssetPath = System.IO.Path.Combine(Application.streamingAssetsPath, AssetBundlesFolderName);
 		m_LoadingAssetPath = System.IO.Path.Combine(m_LoadingAssetPath, GetPlatformName()) + "/";
 		AssetBundle manifestBundle = AssetBundle.LoadFromFile(m_LoadingAssetPath + GetPlatformName());
 		m_AssetBundleManifest = manifestBundle.LoadAsset<AssetBundleManifest>("AssetBundleManifest");
@@ -164,12 +164,12 @@ public class AssetBundleManager : MonoBehaviour
 	void Update()
 	{
 		List<AssetBundleNames> loadedAssetBundles = new List<AssetBundleNames>();
-		foreach (KeyValuePair<AssetBundleNames, AssetBundleCreateRequest> action in m_AssetBundleRequests)
+		foreach (KeyValuePair<AssetBundleNames, AssetBundleCreateRequest> request in m_AssetBundleRequests)
 		{
-			if (action.Value.isDone)
+			if (request.Value.isDone)
 			{
-				m_LoadedAssetBundles.Add(action.Key, new LoadedAssetBundle(action.Value.assetBundle));
-				loadedAssetBundles.Add(action.Key);
+				m_LoadedAssetBundles.Add(request.Key, new LoadedAssetBundle(request.Value.assetBundle));
+				loadedAssetBundles.Add(request.Key);
 			}
 		}
 		for (int i = 0; i < loadedAssetBundles.Count; i++)

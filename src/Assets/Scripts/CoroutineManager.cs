@@ -41,11 +41,11 @@ public class CoroutineManager : MonoBehaviour
     /// <param name="name">名字</param>
     public void RemoveCoroutine(string name)
     {
-        Coroutine temp;
+        Coroutine coroutine;
 
-        if (m_Coroutines.TryGetValue(name, out temp))
+        if (m_Coroutines.TryGetValue(name, out coroutine))
         {
-            StopCoroutine(temp);
+            StopCoroutine(coroutine);
             m_Coroutines.Remove(name);
         }
     }

@@ -33,8 +33,8 @@ public class Mission23 : MissionBase {
 
         while (true)
         {
-            int temp = UnityEngine.Random.Range(0, 4);
-            if (temp == 0)
+            int dir = UnityEngine.Random.Range(0, 4);
+            if (dir == 0)
             {
                 if (m_PosX > 0)
                 {
@@ -42,7 +42,7 @@ public class Mission23 : MissionBase {
                     break;
                 }
             }
-            else if (temp == 1)
+            else if (dir == 1)
             {
                 if (m_PosX < 2)
                 {
@@ -50,7 +50,7 @@ public class Mission23 : MissionBase {
                     break;
                 }
             }
-            else if (temp == 2)
+            else if (dir == 2)
             {
                 if (m_PosY > 0)
                 {

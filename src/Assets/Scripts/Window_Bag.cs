@@ -81,7 +81,7 @@ public class Window_Bag : WindowBase
             else if (info.m_ItemType == ItemType.Combi)
             {
                 if (info.m_BigSprite != null && 
-                    (m_LastItemSelect == null || !ContaionCombiInfo(m_LastItemSelect.m_Info, info))) // 已收集此图片
+                    (m_LastItemSelect == null || !ContainCombiInfo(m_LastItemSelect.m_Info, info))) // 已收集此图片
                 {
                     OpenBig(info);
                     m_LastItemSelect = Item;
@@ -293,7 +293,7 @@ public class Window_Bag : WindowBase
         m_CSIcon.enabled = m_CSBg.enabled = false;
     }
 
-    bool ContaionCombiInfo(ItemInfo last, ItemInfo now)
+    bool ContainCombiInfo(ItemInfo last, ItemInfo now)
     {
         for (int i = 0; i < m_CombiInfos.Length; i++)
         {

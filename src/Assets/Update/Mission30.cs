@@ -15,7 +15,7 @@ public class Mission30 : MissionBase
         if (Input.touches.Length == 3)
         {
             Vector2 localPos;
-            bool[] array = new bool[3];
+            bool[] touched = new bool[3];
             for (int i = 0; i < Input.touches.Length; i++)
             {
                 RectTransformUtility.ScreenPointToLocalPointInRectangle(m_Parent, Input.touches[i].position, Camera.main, out localPos);
@@ -23,20 +23,20 @@ public class Mission30 : MissionBase
                     return;
                 if (localPos.x > -207f && localPos.x < -112f)
                 {
-                    array[0] = true;
+                    touched[0] = true;
                 }
                 else if (localPos.x > -77f && localPos.x < 20f)
                 {
-                    array[1] = true;
+                    touched[1] = true;
                 }
                 else if (localPos.x > 58 && localPos.x < 152f)
                 {
-                    array[2] = true;
+                    touched[2] = true;
                 }
             }
-            for (int i = 0; i < array.Length; i++)
+            for (int i = 0; i < touched.Length; i++)
             {
-                if (!array[i])
+                if (!touched[i])
                     return;
             }
             UIRoot.Instance.m_InputMask.raycastTarget = true;

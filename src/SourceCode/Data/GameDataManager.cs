@@ -29,13 +29,13 @@ public static class GameDataManager
 
         if (m_BagItemDic.TryGetValue(ItemName, out strs))
         {
-            ItemInfo temp = new ItemInfo(ItemName, (ItemType)int.Parse(strs[2]));
-            temp.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, strs[1]);
+            ItemInfo info = new ItemInfo(ItemName, (ItemType)int.Parse(strs[2]));
+            info.m_Sprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, strs[1]);
             if (!string.IsNullOrEmpty(strs[3]))
             {
-                temp.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, strs[3]);
+                info.m_BigSprite = AssetBundleManager.Instance.LoadAsset<Sprite>(AssetBundleNames.textures, strs[3]);
             }
-            return temp;
+            return info;
         }
 
         Debug.LogError("没有道具:" + ItemName + "的信息");

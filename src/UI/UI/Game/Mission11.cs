@@ -15,7 +15,7 @@ public class Mission11 : MissionBase
     private int[] m_ManPos = new int[] { -200, 0, 200 };
     private int m_NowIndex = 0;
     private int m_GoldTime = 0;
-    private int m_SuccesTime = 0;
+    private int m_SuccessTime = 0;
     private bool m_Up = false;
     private bool m_IsPlaying = false;
     private int m_StairIndex=1;
@@ -103,8 +103,8 @@ public class Mission11 : MissionBase
                 {
                     m_BrikeTrans[m_NowIndex].DOComplete();
                     m_BrikeTrans[3].DOJumpAnchorPos(m_BrikeTrans[3].anchoredPosition, 30, 1, 0.2f).SetDelay(0.25f);
-                    m_SuccesTime++;
-                    if (m_SuccesTime >= 3)
+                    m_SuccessTime++;
+                    if (m_SuccessTime >= 3)
                     {
                         UIRoot.Instance.m_InputMask.raycastTarget = true;
                         manSeq.OnComplete(() => {

@@ -11,11 +11,11 @@ public class BagPopBase : PopBase
     /// 是否在关闭时，摧毁背包道具
     /// </summary>
     internal bool m_IsDelete;
-    public override void Init(params string[] paramter)
+    public override void Init(params string[] parameters)
     {
-        base.Init(paramter);
-        if (paramter.Length > 0)
-            m_BagItemName = paramter[0];
+        base.Init(parameters);
+        if (parameters.Length > 0)
+            m_BagItemName = parameters[0];
     }
 
     public override void Close()

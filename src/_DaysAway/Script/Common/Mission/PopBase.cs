@@ -8,7 +8,7 @@ public class PopBase : MonoBehaviour
     /// </summary>
     public bool m_CutOut;
 
-    public virtual void Init(params string[] Paramters)
+    public virtual void Init(params string[] Parameters)
     {
     }
 

@@ -76,7 +76,7 @@ public class Window_CW : WindowBase
         OpenCWOk();
     }
 
-    public void ShowCongratulation(Action m_SelectFinishCallBack)
+    public void ShowCongratulation(Action SelectFinishCallBack)
     {
         m_CWTitleText.SetText(TextID.CongratulationTitle);
         m_CWContent.SetText(TextID.CongratulationContent);
@@ -85,7 +85,7 @@ public class Window_CW : WindowBase
 
         m_CancelCallback = () => { GameManager.Instance.BackToStart(); };
 
-        m_CancelCallback += m_SelectFinishCallBack;
+        m_CancelCallback += SelectFinishCallBack;
 
         m_YesCallback += m_CancelCallback;
     }
