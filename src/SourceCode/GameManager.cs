@@ -99,8 +99,7 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public void GoNext()
     {
-        MissionName temp = (MissionName)((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
-        MissionManager.Instance.OpenMission(temp);
+        MissionManager.Instance.OpenMission(MissionManager.Instance.m_MissionNow.m_MissionName + 1);
     }
 
     public void GoTo(MissionName MissionIndex)

@@ -114,7 +114,7 @@ public class Window_Bag : WindowBase
         if (m_ItemCount > ItemCount)
         {
             m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-            int pos = (int)m_ItemSpacing * (m_ItemCount - ItemCount);
+            int pos = m_ItemSpacing * (m_ItemCount - ItemCount);
             m_VerticalTrans.DOKill();
             m_VerticalTrans.DOAnchorPosX(-pos, 0.1f).OnComplete(() => { m_ScroolRect.movementType = ScrollRect.MovementType.Elastic; });
         }
@@ -248,7 +248,7 @@ public class Window_Bag : WindowBase
             Item.gameObject.SetActive(false);
 
             m_ScroolRect.movementType = ScrollRect.MovementType.Clamped;
-            int pos = (int)m_ItemSpacing * (m_ItemCount - ItemCount);
+            int pos = m_ItemSpacing * (m_ItemCount - ItemCount);
     
             m_VerticalTrans.DOKill();
             m_VerticalTrans.DOAnchorPosX(-pos, 0.1f).OnComplete(() => { m_ScroolRect.movementType = ScrollRect.MovementType.Elastic; });

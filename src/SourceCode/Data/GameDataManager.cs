@@ -47,7 +47,7 @@ public static class GameDataManager
     {
         get
         {
-            return PlayerPrefs.GetInt(MissionManager.Instance.m_MissionNow.m_MissionName.ToString() + "Tip", 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(MissionManager.Instance.m_MissionNow.m_MissionName.ToString() + "Tip", 0) == 1;
         }
 
         set
@@ -60,7 +60,7 @@ public static class GameDataManager
     {
         get
         {
-            return PlayerPrefs.GetInt(MissionManager.Instance.m_MissionNow.m_MissionName.ToString() + "TipFull", 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(MissionManager.Instance.m_MissionNow.m_MissionName.ToString() + "TipFull", 0) == 1;
         }
 
         set
@@ -73,7 +73,7 @@ public static class GameDataManager
     {
         get
         {
-            return PlayerPrefs.GetInt(ProductName.r17_remove_ad.ToString(), 0) == 1 ? true : false;
+            return PlayerPrefs.GetInt(ProductName.r17_remove_ad.ToString(), 0) == 1;
         }
 
         set

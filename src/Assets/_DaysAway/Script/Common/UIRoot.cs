@@ -122,11 +122,11 @@ public class UIRoot : MonoBehaviour
         m_PopCutOutMask = m_PopPanel.GetComponent<RectMask2D>();
         CanvasScaler cs = GetComponent<CanvasScaler>();
         float fCanvasScale = cs.referenceResolution.x / cs.referenceResolution.y;
-        float fRealScale = (float)Screen.width / (float)Screen.height;
+        float fRealScale = (float)Screen.width / Screen.height;
 
         #region 宽屏适配
         Debug.Log("Screen.width"+Screen.width+"Screen.height"+Screen.height);
-        if((float)Screen.height/(float)Screen.width>1.779)
+        if((float)Screen.height/Screen.width>1.779)
         {
             m_is16Or9=true;
         }

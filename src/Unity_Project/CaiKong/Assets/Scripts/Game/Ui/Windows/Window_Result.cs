@@ -46,7 +46,7 @@ public class Window_Result : WindowBase
             m_SuccessTextTrans.DORestart();
             m_SuccessTrans.DORestart();
 
-            MissionName nextName = (MissionName)((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
+            MissionName nextName = MissionManager.Instance.m_MissionNow.m_MissionName + 1;
             if (System.Enum.IsDefined(typeof(MissionName), nextName.ToString()))
             {
                 m_OverImage.SetActive(true);

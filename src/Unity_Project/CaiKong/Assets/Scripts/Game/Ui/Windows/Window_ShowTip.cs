@@ -54,7 +54,7 @@ public class Window_ShowTip : WindowBase
 
     public void OnClickHint()
     {
-        if ((int)MissionManager.Instance.m_MissionNow.m_MissionName >= 4)
+        if (MissionManager.Instance.m_MissionNow.m_MissionName >= MissionName.Mission5)
         {
             if (!GameDataManager.IsApprise)
             {

@@ -77,7 +77,7 @@ public class Window_Start : WindowBase
     {
         if (MissionManager.Instance.m_MissionNow == null) return;
 
-        MissionName nextName = (MissionName)((int)MissionManager.Instance.m_MissionNow.m_MissionName + 1);
+        MissionName nextName = MissionManager.Instance.m_MissionNow.m_MissionName + 1;
         if (System.Enum.IsDefined(typeof(MissionName), nextName))
         {
             PlayerPrefs.SetInt(nextName.ToString(), 1);
